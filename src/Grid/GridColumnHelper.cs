@@ -125,7 +125,7 @@ namespace SOLLATRA.Lib.WinForms.Grid {
                     // Alinhamento da Célula
                     if (atributo.Alinhamento != InformacaoExibicao.HAlinhamento.Default)
                     {
-                        coluna.AppearanceCell.TextOptions.HAlignment = atributo.Alinhamento;
+                        coluna.AppearanceCell.TextOptions.HAlignment = (DevExpress.Utils.HorzAlignment)atributo.Alinhamento;
                         coluna.AppearanceCell.Options.UseTextOptions = true;
                     }
 
